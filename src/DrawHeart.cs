@@ -1,0 +1,24 @@
+using UnityEngine;
+
+public class DrawHeart : MonoBehaviour {
+
+	public GameObject heart;
+	public float timeBetween;
+	float chrono;
+
+	void Start () 
+	{
+	
+	}
+
+	void Update ()
+	{
+		if(chrono<timeBetween)
+			chrono += Time.deltaTime;
+		else
+		{
+			GameObject g = Instantiate(heart,transform.position,Quaternion.identity) as GameObject;
+			chrono = 0;
+		}
+	}
+}

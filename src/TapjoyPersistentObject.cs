@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class TapjoyPersistentObject : MonoBehaviour {
+	
+	Ray ray;
+	RaycastHit rayCastHit;
+	
+	public TextMesh getTapPointsText;
+	
+}
