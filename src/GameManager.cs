@@ -97,6 +97,7 @@ public class GameManager : MonoBehaviour {
 		if(attempts==0)
 		{
 			countToEnd =true;
+			reintiate = false;
 		}
 		else
 		{
