@@ -92,7 +92,7 @@ public class GameManager : MonoBehaviour {
 	{
 		Destroy(GameObject.FindWithTag("Girl"));
 
-		GameObject g = Instantiate(girlPref,new Vector3(1.4f,0,0),Quaternion.identity) as GameObject;
+		Instantiate(girlPref,new Vector3(1.4f,0,0),Quaternion.identity);
 
 		if(attempts==0)
 		{
@@ -110,7 +110,7 @@ public class GameManager : MonoBehaviour {
 	{
 		Destroy(GameObject.FindWithTag("guyParent"));
 
-		GameObject g = Instantiate(guyPref,new Vector3(1.4f,0,0),Quaternion.identity) as GameObject;
+		Instantiate(guyPref,new Vector3(1.4f,0,0),Quaternion.identity);
 		if(!audio.isPlaying)
 			audio.Play();
 		reGuy = false;
