@@ -7,7 +7,7 @@ public class GameManager : MonoBehaviour {
 	public int attempts =  3;
 	public bool isWin;
 	public bool canShoot;
-	float count = 0.5f,endCound = 1.75f;
+	float count = 0.5f,endCount = 1.75f;
 	public bool counToStart;
 	public bool countToEnd;
 
@@ -57,8 +57,8 @@ public class GameManager : MonoBehaviour {
 
 		if(countToEnd)
 		{
-			endCound -= Time.deltaTime;
-			if(endCound <= 0)
+			endCount -= Time.deltaTime;
+			if(endCount <= 0)
 			{
 				isOver = true;
 				countToEnd = false;
