@@ -18,7 +18,7 @@ public class TheatreSetup : MonoBehaviour {
 	{
 		int r = Random.Range(0,2);
 
-		Vector3 pos3 = new Vector3(0,0,0);
+		Vector3 pos3 = Vector3.zero;
 
 		if(r == 0)
 		{
@@ -44,7 +44,7 @@ public class TheatreSetup : MonoBehaviour {
 	{
 		int r = Random.Range(0,2);
 
-		Vector3 pos3 = new Vector3(0,0,0);
+		Vector3 pos3 = Vector3.zero;
 
 		int r1 = Random.Range(0,2);
 
@@ -55,7 +55,7 @@ public class TheatreSetup : MonoBehaviour {
 		}	
 		else
 		{
-			Vector3 rot3 = new Vector3(0,0,0);
+			Vector3 rot3 = Vector3.zero;
 
 			if(r == 0)
 			{

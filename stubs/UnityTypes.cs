@@ -15,6 +15,7 @@ namespace UnityEngine
 	public struct Vector3
 	{
 		public float x, y, z;
+		public static readonly Vector3 zero;
 
 		public Vector3(float x, float y, float z) => (this.x, this.y, this.z) = (x, y, z);
 
